@@ -93,6 +93,7 @@ public static class Host
 			GameObject screen = (GameObject)f.GetValue(m);
 			screen.SetActive(screen.activeSelf && screen.transform.parent != null);
 		}
+		m._MusicAudioSource.volume = 0;
 		m._GameScreen1.AddComponent<CanvasGroup>();
 		Add<Text>("Text", m._Levels1_10Button.transform).text = "1-10";
 		Add<Text>("Text", m._Levels11_20Button.transform).text = "11-20";

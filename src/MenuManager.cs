@@ -210,7 +210,9 @@ public class MenuManager : MonoBehaviour {
 		{
 			if (Input.GetKeyDown(KeyCode.Escape))
 			{
+				// Resumed: the game block below must not read the same press and pause again.
 				PausePressed();
+				return;
 			}
 		}
 
