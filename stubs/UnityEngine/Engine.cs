@@ -32,6 +32,7 @@ namespace UnityEngine
 			_Doomed.Clear();
 			Assets.Clear();
 			Held.Clear();
+			MousePosition = Vector3.zero;
 			_Was.Clear();
 			if (!keepPrefs)
 			{
