@@ -35,7 +35,7 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
+		public bool enabled = true;
 	}
 
 	public class BoxCollider : Collider
@@ -98,6 +98,5 @@ namespace UnityEngine
 	{
 		internal float _Alpha = 1;
 		public void SetAlpha(float alpha) => _Alpha = alpha;
-		public float GetAlpha() => _Alpha;
 	}
 }
