@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: the built-in components and assets that the scripts use, as
 // plain data. Rigidbody changes its velocities when pushed; nothing moves by itself.
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
