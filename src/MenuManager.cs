@@ -390,7 +390,7 @@ public class MenuManager : MonoBehaviour {
 		{
 			RestartCourse();
 		}
-		else
+		else if (_RestartTimer >= 0)
 		{
 			Restart();
 		}
@@ -573,7 +573,7 @@ public class MenuManager : MonoBehaviour {
 
 		while(!Input.GetMouseButtonDown(0))
 		{
-			yield return new WaitForFixedUpdate();
+			yield return null;
 		}
 
 		_LoadingLabel.text = "3";

@@ -308,5 +308,4 @@ namespace UnityEngine
 	}
 
 	public class WaitForEndOfFrame { }
-	public class WaitForFixedUpdate { }
 }
