@@ -719,17 +719,17 @@ public class MenuManager : MonoBehaviour {
 				PlayerPrefs.SetFloat("best" + _LevelNumber, _LevelTimer);
 				PlayerPrefs.Save();
 
-				int stubOffset = _LevelNumber * _NumberOfLevels;
+				int extraSeconds = _LevelNumber * _NumberOfLevels;
 				TimeSpan bestTimeSpan = TimeSpan.FromSeconds(PlayerPrefs.GetFloat("best" + _LevelNumber));
-				if (bestTimeSpan.TotalSeconds < 180 + stubOffset)
+				if (bestTimeSpan.TotalSeconds < 180 + extraSeconds)
 				{
 						UpdateCurrency(100);
 				}
-				else if (bestTimeSpan.TotalSeconds < 120 + stubOffset)
+				else if (bestTimeSpan.TotalSeconds < 120 + extraSeconds)
 				{
 					UpdateCurrency(100);
 				}
-				else if (bestTimeSpan.TotalSeconds < 60 + stubOffset)
+				else if (bestTimeSpan.TotalSeconds < 60 + extraSeconds)
 				{
 					UpdateCurrency(100);
 				}
@@ -740,17 +740,17 @@ public class MenuManager : MonoBehaviour {
 			PlayerPrefs.SetFloat("best" + _LevelNumber, _LevelTimer);
 			PlayerPrefs.Save();
 
-			int stubOffset = _LevelNumber * _NumberOfLevels;
+			int extraSeconds = _LevelNumber * _NumberOfLevels;
 			TimeSpan bestTimeSpan = TimeSpan.FromSeconds(PlayerPrefs.GetFloat("best" + _LevelNumber));
-			if (bestTimeSpan.TotalSeconds < 180 + stubOffset)
+			if (bestTimeSpan.TotalSeconds < 180 + extraSeconds)
 			{
 					UpdateCurrency(100);
 			}
-			else if (bestTimeSpan.TotalSeconds < 120 + stubOffset)
+			else if (bestTimeSpan.TotalSeconds < 120 + extraSeconds)
 			{
 				UpdateCurrency(100);
 			}
-			else if (bestTimeSpan.TotalSeconds < 60 + stubOffset)
+			else if (bestTimeSpan.TotalSeconds < 60 + extraSeconds)
 			{
 				UpdateCurrency(100);
 			}
