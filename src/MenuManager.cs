@@ -123,7 +123,7 @@ public class MenuManager : MonoBehaviour {
 
 	void Awake()
 	{
-		Instance = this as MenuManager;
+		Instance = this;
 		Currency = PlayerPrefs.GetInt("$", 0);
 		CurrencyText.text = "$:" + Currency;
 
@@ -181,7 +181,7 @@ public class MenuManager : MonoBehaviour {
 		yield return new WaitForSeconds(0.1f);
 		for(int j = 0; j < _NumberOfLevels; j++)
 		{
-			GameObject newLevelButton = (GameObject)Instantiate(_LevelButtonPrefab);
+			GameObject newLevelButton = Instantiate(_LevelButtonPrefab);
 			if(j < 10)
 			{
 				newLevelButton.transform.SetParent(_Levels1_10.transform, false);

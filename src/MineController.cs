@@ -20,7 +20,7 @@ public class MineController : MonoBehaviour {
 
         // Parenting to the hit object's root keeps the explosion with the bike after this mine is
         // destroyed.
-        GameObject explosion = Instantiate(_Explosion, transform.position + Vector3.up, Quaternion.identity) as GameObject;
+        GameObject explosion = Instantiate(_Explosion, transform.position + Vector3.up, Quaternion.identity);
         explosion.transform.parent = other.transform.root;
         Destroy(gameObject);
 	}

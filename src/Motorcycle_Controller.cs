@@ -338,7 +338,7 @@ public class Motorcycle_Controller : MonoBehaviour {
 	{		
 		// smooth stays within 0.5..1. Example: sqrMagnitude 100 at a 0.02 step gives 2, clamped to
 		// 1.
-		smooth = Mathf.Clamp(Time.deltaTime * body.velocity.sqrMagnitude * 1, 0.5f, 1);
+		smooth = Mathf.Clamp(Time.deltaTime * body.velocity.sqrMagnitude, 0.5f, 1);
 		
 		// Motorcycle Controll
 		if (accelerate == true) {			
