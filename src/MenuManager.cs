@@ -227,7 +227,7 @@ public class MenuManager : MonoBehaviour {
 					+ string.Format("{0:D2}:{1:D2}:{2:D2}", 
 						ts.Minutes, 
 						ts.Seconds, 
-						ts.Milliseconds / 10);;
+						ts.Milliseconds / 10);
 			}
 			if (_FinishTransform && _PlayerTransform)
 			{
@@ -1023,7 +1023,6 @@ public class MenuManager : MonoBehaviour {
 	public void OnlineSavesButton()
 	{
 		_LoginPanel.SetActive(false);
-		bool active = true;
 	}
 
 	private void LoggedIn()
