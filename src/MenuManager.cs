@@ -1083,11 +1083,11 @@ public class MenuManager : MonoBehaviour {
 
        
 	
-	private void EasyMobile_AdManager_RewardedAdCompleted(RewardedAdNetwork arg1, AdLocation arg2)
+	private void EasyMobile_AdManager_RewardedAdCompleted(RewardedAdNetwork network, AdLocation location)
 	{
-		Debug.Log("EasyMobile_AdManager_RewardedAdCompleted " + arg1);
+		Debug.Log("EasyMobile_AdManager_RewardedAdCompleted " + network);
 
-			if(arg1 == RewardedAdNetwork.Chartboost)
+			if(network == RewardedAdNetwork.Chartboost)
 			{
                 UpdateCurrency(500);
 			}

@@ -13,7 +13,7 @@ public class Motorcycle_Controller : MonoBehaviour {
 	}
 
 	public bool forMobile;
-	private float fixedTime;
+	private float nextOllieTime;
 	private bool _SoundOn;
 	
 	// Controls
@@ -80,7 +80,7 @@ public class Motorcycle_Controller : MonoBehaviour {
 	public AudioSource _ThrottleAudio;
 	private float pitch;
 	
-	private Vector3 tempPosition;
+	private Vector3 riderStartPosition;
 	
 	private bool flip;
 	
@@ -100,7 +100,7 @@ public class Motorcycle_Controller : MonoBehaviour {
 
 			isControllable = true;
 			// Stores the rider's starting local position.
-			tempPosition = rider.transform.localPosition;
+			riderStartPosition = rider.transform.localPosition;
 
 			Camera.main.GetComponent<CameraController>().ResetCamera(body.transform);
 
@@ -413,9 +413,9 @@ public class Motorcycle_Controller : MonoBehaviour {
 	public void Ollie()
 	{
 		// Limits the upward push to once per second.
-		if(Time.time > fixedTime)
+		if(Time.time > nextOllieTime)
 		{
-		fixedTime = Time.time + 1;
+		nextOllieTime = Time.time + 1;
 		body.AddForce(Vector3.up * 1000);
 		}
 	}
